@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Net.Sockets;
+using System.Net.NetworkInformation;
+
+public static class GameFinder {
+
+	/// <returns>The lan ip.</returns>
+	/// <param name="port">Port.</param>
+	public static string FindLanIp(int port){
+		string ipAsString=null;
+		UnityEngine.Ping p;
+		for (int i = 1; i >= 0; i--) {
+			for (int q = 0; q < 256; q++) {
+				try {
+					string ip = "192.168."+i+"."+q;
+					p = new UnityEngine.Ping (ip);
+					if (p.isDone) {
+						var _ = p.time;
+						ipAsString = ip;
+					}
+				} catch (System.Exception e) {
+					Debug.Log ("Virhettä IPn haussa"+e);
+				}
+			}
+		}
+		return ipAsString;
+	}
+}
