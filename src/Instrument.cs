@@ -5,7 +5,7 @@ public class Instrument : ScriptableObject{
     public string instrumentName;
 	public InstrumentType type;
 	public enum InstrumentType{
-		Rhythm, Melodic
+		Percussion, Melodic
 	}
 	public Instruments ID;
 	public int id;

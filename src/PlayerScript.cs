@@ -139,10 +139,10 @@ public class PlayerScript : MonoBehaviour
             //send name to Server
             //let the Playercontainer know the name
             //data from input field
-            cont.CallCmdSetName(nameText);
+            cont.CmdSetName(nameText);
 
             //Indicate that we are not captain
-            cont.CallCmdStartGame(false);
+            cont.CmdStartGame(false);
             //Fetch Buttons GameObjects for disabling
             //and initializing
             Buttons = GameObject.FindGameObjectsWithTag("characterButton");
@@ -554,14 +554,14 @@ public class PlayerScript : MonoBehaviour
         //first we resetting the game state to last one
         //fetched from the container
 
-        cont.CallCmdSetChange(false);
+        cont.CmdSetChange(false);
 
         //checking our change boolean
 
         bool value = cont.InitChange(); //redundant but check
         // The local flag is cleared as well as the Cmd being sent. Until the server's value syncs
         // back, Update would otherwise see the old flag and run the change again.
-        cont.NetworkinitChange = false;
+        cont.initChange = false;
         value = cont.InitChange(); //redundant but check
 
 
@@ -589,8 +589,8 @@ public class PlayerScript : MonoBehaviour
                 playbackEngine.Stop();
                 // Leaving composing always sends the visible track, so a timeout from the server
                 // submits the work just as the send button does.
-                cont.CallCmdSetArray(SongCreator.MakeSongTrackMatrix(visibleSongTrack));
-                cont.CallCmdSetTimeRunningOut(false);
+                cont.CmdSetArray(SongCreator.MakeSongTrackMatrix(visibleSongTrack));
+                cont.CmdSetTimeRunningOut(false);
                 Panic = false;
 
                 break;
@@ -620,7 +620,7 @@ public class PlayerScript : MonoBehaviour
         //Setting current gamestate
         GAME_STATE = state;
         // The server is told the new state before the new UI is built.
-        cont.CallCmdSetGameState(GAME_STATE); //Informing server
+        cont.CmdSetGameState(GAME_STATE); //Informing server
         //checking for specific state
         switch (GAME_STATE)
         {
@@ -755,7 +755,7 @@ public class PlayerScript : MonoBehaviour
     /// </summary>
     public void sendSongTrack()
     {
-        cont.CallCmdSetArray(SongCreator.MakeSongTrackMatrix(visibleSongTrack));
+        cont.CmdSetArray(SongCreator.MakeSongTrackMatrix(visibleSongTrack));
         ChangeGameState(1);
     }
     /// <summary>
@@ -766,7 +766,7 @@ public class PlayerScript : MonoBehaviour
         //Sending vote to server
         //should be called by
         //clicking buttons 
-        cont.CallCmdSetVote(vote);
+        cont.CmdSetVote(vote);
     }
 
     //Method for selecting UI character
@@ -777,7 +777,7 @@ public class PlayerScript : MonoBehaviour
         try {
             //Unity networking native
             //method to call a function on the server
-            cont.CallCmdSetReadyState(true);
+            cont.CmdSetReadyState(true);
         }
         catch(Exception e_)
         {
@@ -807,28 +807,28 @@ public class PlayerScript : MonoBehaviour
                 switch (chara)
                 {
                     case "crazy":
-                        cont.CallCmdSetCharacter(StaticHelper.SpritePath.Characters.crazy1);
+                        cont.CmdSetCharacter(StaticHelper.SpritePath.Characters.crazy1);
                         break;
                     case "fur":
-                        cont.CallCmdSetCharacter(StaticHelper.SpritePath.Characters.furHat2);
+                        cont.CmdSetCharacter(StaticHelper.SpritePath.Characters.furHat2);
                         break;
                     case "grumpy":
-                        cont.CallCmdSetCharacter(StaticHelper.SpritePath.Characters.grumpy3);
+                        cont.CmdSetCharacter(StaticHelper.SpritePath.Characters.grumpy3);
                         break;
                     case "jungle":
-                        cont.CallCmdSetCharacter(StaticHelper.SpritePath.Characters.jungle4);
+                        cont.CmdSetCharacter(StaticHelper.SpritePath.Characters.jungle4);
                         break;
                     case "mom":
-                        cont.CallCmdSetCharacter(StaticHelper.SpritePath.Characters.mom5);
+                        cont.CmdSetCharacter(StaticHelper.SpritePath.Characters.mom5);
                         break;
                     case "nerd":
-                        cont.CallCmdSetCharacter(StaticHelper.SpritePath.Characters.nerd6);
+                        cont.CmdSetCharacter(StaticHelper.SpritePath.Characters.nerd6);
                         break;
                     case "rock":
-                        cont.CallCmdSetCharacter(StaticHelper.SpritePath.Characters.rock7);
+                        cont.CmdSetCharacter(StaticHelper.SpritePath.Characters.rock7);
                         break;
                     case "white":
-                        cont.CallCmdSetCharacter(StaticHelper.SpritePath.Characters.white8);
+                        cont.CmdSetCharacter(StaticHelper.SpritePath.Characters.white8);
                         break;
 
                 }
@@ -845,7 +845,7 @@ public class PlayerScript : MonoBehaviour
         if (cont != null) {
             // True marks this player as starting the game. InitializeContainer sends false on
             // join.
-            cont.CallCmdStartGame(true);
+            cont.CmdStartGame(true);
         }
     }
 
@@ -987,7 +987,7 @@ public class PlayerScript : MonoBehaviour
         // Stopping the audio lets the state 5/6 handler advance on the next frame. The server is
         // also told that the instructions were skipped.
         Announcer.GetComponent<AudioSource>().Stop();
-        cont.CallCmdSetSkipInstructinos(true);
+        cont.CmdSetSkipInstructinos(true);
 
     }
 

@@ -230,7 +230,7 @@ public class ServerContainer : NetworkBehaviour
         GameObject player = (GameObject)Instantiate(networkManager.playerPrefab, Vector3.zero, Quaternion.identity);
         NetworkServer.AddPlayerForConnection(conn, player, playerControllerId);
         // The ID and the list entry are read from controller 0 of the connection.
-        conn.playerControllers[0].gameObject.GetComponent<PlayerContainer>().NetworkID = nextPlayerID;
+        conn.playerControllers[0].gameObject.GetComponent<PlayerContainer>().ID = nextPlayerID;
         nextPlayerID++;
         ConnectedPlayers.Add(conn.playerControllers[0].gameObject.GetComponent<PlayerContainer>());
         
@@ -503,7 +503,7 @@ public class ServerContainer : NetworkBehaviour
 					// again.
 					foreach (PlayerData p in players)
                     {
-                        p.container.Networkvote = "?";
+                        p.container.vote = "?";
                     }
                     // The reigning winner stays on the side it won from. If A won the last duel it
                     // is shown as A, otherwise as B, and the challenger takes the other side.
@@ -560,7 +560,7 @@ public class ServerContainer : NetworkBehaviour
 					{
 						if (p.container.vote.Equals("?"))
 						{
-							p.container.Networkvote = "e";
+							p.container.vote = "e";
 						}
 					}
 				}
@@ -770,7 +770,7 @@ public class ServerContainer : NetworkBehaviour
 				// that time is running out.
 				if (CountDownTimer.TimeLeft() < 10)
 				{
-					players[i].container.NetworkTimeRunningOut = true;
+					players[i].container.TimeRunningOut = true;
 				}
 				allDone = false;
             }
@@ -851,8 +851,8 @@ public class ServerContainer : NetworkBehaviour
             // lobby once.
             if (connectedPlayer.HasLocalInitialized() && connectedPlayer.gameState.Equals(-1))
             {
-                connectedPlayer.NetworkinitChange = true;
-                connectedPlayer.NetworkgameState = (int)PlayerGameState.PlayerInGameLobby;
+                connectedPlayer.initChange = true;
+                connectedPlayer.gameState = (int)PlayerGameState.PlayerInGameLobby;
             }
             string characterName = connectedPlayer.GetCharacterName();
             if (characterName != null)
@@ -879,8 +879,8 @@ public class ServerContainer : NetworkBehaviour
                 // avatar on the server canvas and a song shaped by instrumentSet.
                 if (ConnectedPlayers[i].GameState().Equals(0))
                 {
-                    ConnectedPlayers[i].NetworkinitChange = true;
-                    ConnectedPlayers[i].NetworkgameState = (int)PlayerGameState.PlayerWaitingForSongsToEnd;
+                    ConnectedPlayers[i].initChange = true;
+                    ConnectedPlayers[i].gameState = (int)PlayerGameState.PlayerWaitingForSongsToEnd;
                     ConnectedReadyPlayers.Add(ConnectedPlayers[i]);
                     Debug.Log("players " + ConnectedReadyPlayers.Count);
                     GameObject playerAvatar = Instantiate(PlayerAvatar);
@@ -902,9 +902,9 @@ public class ServerContainer : NetworkBehaviour
             // counts, and the captain's name is shown between asterisks.
             if (i == 0)
             {
-                ConnectedReadyPlayers[i].NetworkisCaptain = true;
-                ConnectedReadyPlayers[i].NetworkJoinedPlayers = ConnectedPlayers.Count;
-                ConnectedReadyPlayers[i].NetworkJoinedReadyPlayers = ConnectedReadyPlayers.Count;
+                ConnectedReadyPlayers[i].isCaptain = true;
+                ConnectedReadyPlayers[i].JoinedPlayers = ConnectedPlayers.Count;
+                ConnectedReadyPlayers[i].JoinedReadyPlayers = ConnectedReadyPlayers.Count;
             }
             PlayerData Player = players.FirstOrDefault(p => p.ID.Equals(ConnectedReadyPlayers[i].ID));
             GameObject playerAvatar = Player.Avatar;
@@ -1047,12 +1047,12 @@ public class ServerContainer : NetworkBehaviour
                     players[i].container.SetArrayStuff(SongCreator.MakeSongTrackMatrix(players[i].song.songtracks[ROUND]));
                     if(ROUND == 0)
                     {
-                        players[i].container.NetworkgameState = (int)PlayerGameState.PlayerWaitingForMelody;
+                        players[i].container.gameState = (int)PlayerGameState.PlayerWaitingForMelody;
                     } else
                     {
-                        players[i].container.NetworkgameState = (int)PlayerGameState.PlayerWaitingForSongsToEnd;
+                        players[i].container.gameState = (int)PlayerGameState.PlayerWaitingForSongsToEnd;
                     }
-                    players[i].container.NetworkinitChange = true;
+                    players[i].container.initChange = true;
                 }
                 Wait(5, false);
                 break;
@@ -1063,8 +1063,8 @@ public class ServerContainer : NetworkBehaviour
                 CountDownTimer.StartTimer();
                 for (int i = 0; i < players.Count; i++)
                 {
-                    players[i].container.NetworkgameState = (int)PlayerGameState.PlayerComposing;
-                    players[i].container.NetworkinitChange = true;
+                    players[i].container.gameState = (int)PlayerGameState.PlayerComposing;
+                    players[i].container.initChange = true;
                 }
                 break;
             case (int)ServerGameStates.ShowCompeting:
@@ -1078,9 +1078,9 @@ public class ServerContainer : NetworkBehaviour
                     // Tracks are read back from the clients before the shuffle, so each track
                     // stays with its own PlayerData.
                     p.song.songtracks[ROUND] = SongCreator.ParseSongTrack(p.container.getArray());
-                    p.container.NetworkinitChange = true;
-                    p.container.NetworkgameState = (int)PlayerGameState.PlayerWaitingForVoting;
-                    p.container.Networkvote = "?";
+                    p.container.initChange = true;
+                    p.container.gameState = (int)PlayerGameState.PlayerWaitingForVoting;
+                    p.container.vote = "?";
                 }
                 // Starting with A_WON true and winningIndex 0 puts the first shuffled player on
                 // side A against player 1.
@@ -1151,16 +1151,16 @@ public class ServerContainer : NetworkBehaviour
                 {
                     foreach (PlayerData p in players)
                     {
-                        p.container.NetworkinitChange = true;
-                        p.container.NetworkgameState = (int)PlayerGameState.PlayerWaitingForVotingWithSongTrackFeedback;
+                        p.container.initChange = true;
+                        p.container.gameState = (int)PlayerGameState.PlayerWaitingForVotingWithSongTrackFeedback;
                     }
                     Wait(12, false);
                 } else
                 {
                     foreach (PlayerData p in players)
                     {
-                        p.container.NetworkinitChange = true;
-                        p.container.NetworkgameState = (int)PlayerGameState.PlayerWaitingForVoting;
+                        p.container.initChange = true;
+                        p.container.gameState = (int)PlayerGameState.PlayerWaitingForVoting;
                     }
                     Wait(3, false);
                     
