@@ -19,15 +19,31 @@ public static class Program
     {
         int phones = args.Length > 0 ? int.Parse(args[0]) : 3;
         Start(phones);
-        Engine.Logged = Console.WriteLine;
+        Engine.Logged = Print;
         Console.WriteLine(Help);
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
             if (line.Trim() == "quit") break;
-            if (line.Trim().Length > 0) Console.WriteLine(Do(line));
+            if (line.Trim().Length == 0) continue;
+            string answer = Do(line);
+            if (repeats > 0) Console.WriteLine("(" + repeats + " repeated log lines not shown)");
+            repeats = 0;
+            Console.WriteLine(answer);
         }
         return 0;
+    }
+
+    static readonly System.Collections.Generic.Queue<string> recent = new System.Collections.Generic.Queue<string>();
+    static int repeats;
+
+    /// <summary>Prints a log line, but not one that stands among the last few printed.</summary>
+    static void Print(string line)
+    {
+        if (recent.Contains(line)) { repeats++; return; }
+        recent.Enqueue(line);
+        if (recent.Count > 16) recent.Dequeue();
+        Console.WriteLine(line);
     }
 
     /// <summary>A fresh engine with the host screen and that many phones.</summary>
@@ -116,23 +132,27 @@ public static class Program
             if (button != null) lines.Add("[" + go.name + "]" + (button.interactable ? "" : " (can't press)"));
             else if (text != null && text.enabled && !string.IsNullOrEmpty(text.text) && go.transform.parent?.GetComponent<Button>() == null) lines.Add("\"" + text.text.Replace("\n", " ") + "\"");
             else if (image != null && image.enabled && image.sprite != null) lines.Add("image " + go.name + ": " + image.sprite.name);
+            var sprite = go.GetComponent<SpriteRenderer>();
+            var animator = go.GetComponent<Animator>();
+            if (sprite != null && sprite.enabled && (sprite.sprite != null || animator?.runtimeAnimatorController != null))
+                lines.Add("sprite " + go.name + ": " + (sprite.sprite != null ? sprite.sprite.name : "animated " + animator.runtimeAnimatorController.name));
         }
-        var camera = scene.objects.FirstOrDefault(o => o.tag == "MainCamera")?.GetComponent<Camera>();
         foreach (var row in scene.objects.Where(o => o.activeInHierarchy && o.GetComponent<InstrumentTrackUI>() != null))
         {
             var steps = row.GetComponent<InstrumentTrackUI>().NoteUIs;
             var grid = new string(steps.Select(s => s.note == null ? ' ' : s.note.isActive() ? 'x' : '.').ToArray());
-            lines.Add(row.GetComponent<InstrumentTrackUI>().trackUIText.text.PadRight(12) + " |" + grid + "|  tap " + Pixel(scene, camera, steps[0].transform.position) + " + n*" + Pixel(scene, camera, Vector3.zero, 1));
+            Vector2 first = ScreenPoint(scene, steps[0].transform.position), next = ScreenPoint(scene, steps[1].transform.position);
+            lines.Add(row.GetComponent<InstrumentTrackUI>().trackUIText.text.PadRight(12) + " |" + grid + "|  tap " + first.x.ToString("0") + " " + first.y.ToString("0") + " + n*" + (next.x - first.x).ToString("0"));
         }
         return string.Join("\n", lines);
     }
 
-    /// <summary>Screen pixels of a world point (or of a length, when one is given) for that camera.</summary>
-    static string Pixel(Scene scene, Camera camera, Vector3 world, float length = 0)
+    /// <summary>Where a world point is on a device's screen, through its main camera.</summary>
+    public static Vector2 ScreenPoint(Scene scene, Vector3 world)
     {
+        var camera = scene.objects.First(o => o.tag == "MainCamera" && o.activeInHierarchy).GetComponent<Camera>();
         float perUnit = scene.screen.height / 2f / camera.orthographicSize;
-        if (length > 0) return (length * perUnit).ToString("0");
         var c = camera.transform.position;
-        return (scene.screen.width / 2f + (world.x - c.x) * perUnit).ToString("0") + "," + (scene.screen.height / 2f + (world.y - c.y) * perUnit).ToString("0");
+        return new Vector2(scene.screen.width / 2f + (world.x - c.x) * perUnit, scene.screen.height / 2f + (world.y - c.y) * perUnit);
     }
 }

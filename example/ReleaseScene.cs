@@ -146,15 +146,17 @@ public static class ReleaseScene
         });
     }
 
-    static Timer Timer(string name, Transform parent)
+    /// <summary>A timer with its remaining-time text; the countdown also has a bar and warnings.</summary>
+    static Timer Timer(string name, Transform parent, bool countdown)
     {
-        var go = Obj(name, parent);
+        var go = Obj(name, parent, "Untagged", !countdown);
         return With<Timer>(go, t =>
         {
+            t.timeLeftText = Label(name + "Left", go.transform, "");
+            if (!countdown) return;
             t.TimeBar = With<Image>(Obj(name + "Bar", go.transform));
             t.TextRunning = Label(name + "Hurry", go.transform, "Hurry up!");
             t.TextTimeUp = Label(name + "TimeUp", go.transform, "Time's up!");
-            t.timeLeftText = Label(name + "Left", go.transform, "");
         });
     }
 
@@ -261,7 +263,7 @@ public static class ReleaseScene
         player.SongTrackUI = tracks.gameObject;
         player.sendSongButtonUI = Press("Send", root, player.sendSongTrack).gameObject;
         GameObject play = null, pause = null;
-        play = Press("Play", root, () => { playback.Play(); play.SetActive(false); pause.SetActive(true); }).gameObject;
+        play = Press("Play", root, () => { playback.Play(); play.SetActive(false); pause.SetActive(true); }, "Untagged", false).gameObject;
         pause = Press("Pause", root, () => { playback.Stop(); pause.SetActive(false); play.SetActive(true); }, "Untagged", false).gameObject;
         player.PlayButton = play;
         player.PauseButton = pause;
@@ -305,8 +307,8 @@ public static class ReleaseScene
         With<Curtain_handler>(curtain, c => { c.left = left; c.right = right; c.speed = 1000; c.Open = false; });
         server.CurtainUI = curtain;
 
-        server.SimpleTimer = Timer("SimpleTimer", root).gameObject;
-        server.CountDown = Timer("CountDown", root).gameObject;
+        server.SimpleTimer = Timer("SimpleTimer", root, false).gameObject;
+        server.CountDown = Timer("CountDown", root, true).gameObject;
         server.SongInstructionsText = Label("SongInstructionsText", root, "Make your track!", false).gameObject;
         server.VotingText = Label("VotingText", root, "Vote A or B!", false).gameObject;
         server.ShowA = Note("ShowA", root);

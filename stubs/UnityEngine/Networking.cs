@@ -133,18 +133,21 @@ namespace UnityEngine.Networking
             Deliver(conn, MsgType.AddPlayer, new AddPlayerMessage { playerControllerId = 0, msgSize = 0 });
         }
 
-        /// <summary>The server's Disconnect handler runs and the client's player objects are destroyed.</summary>
-        internal static void Disconnect(NetworkConnection conn)
+        /// <summary>
+        /// The client's player objects are destroyed; when the client left (not the server), the
+        /// server's Disconnect handler runs first.
+        /// </summary>
+        internal static void Disconnect(NetworkConnection conn, bool serverGone = false)
         {
             if (!connections.Remove(conn)) return;
-            Deliver(conn, MsgType.Disconnect, null);
+            if (!serverGone) Deliver(conn, MsgType.Disconnect, null);
             DestroyPlayersForConnection(conn);
             if (conn.manager != null) conn.manager.client = null;
         }
 
         internal static void Shutdown()
         {
-            foreach (var conn in connections.ToArray()) Disconnect(conn);
+            foreach (var conn in connections.ToArray()) Disconnect(conn, true);
             handlers.Clear();
             scene = null;
         }
