@@ -62,8 +62,10 @@ namespace UnityEngine
             finally { Current = previous; }
         }
 
+        /// <summary>Runs every scene once; the running scene is as it was before.</summary>
         public static void Frame()
         {
+            var previous = Current;
             FrameCount++;
             int fixedSteps = 0;
             while (6 * (FixedCount + fixedSteps + 1) <= 5 * FrameCount) fixedSteps++;
@@ -74,7 +76,7 @@ namespace UnityEngine
                 scene.Step(fixedSteps);
             }
             FixedCount = firstFixed + fixedSteps;
-            Current = null;
+            Current = previous;
         }
 
         public static void Run(float seconds)
