@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>Playback, the sequencer test scene, the object pool and the inner clock.</summary>
 public class MusicTests
 {
-    static double At(string soundLine) { return double.Parse(soundLine.Substring(soundLine.LastIndexOf(" at ") + 4).Split(' ')[0], System.Globalization.CultureInfo.InvariantCulture); }
-
     [Fact]
     public void J10_Playback()
     {
@@ -39,8 +37,8 @@ public class MusicTests
         var pau = Scenes.Sounds("beatboxPau");
         Assert.Single(kick);
         Assert.Single(pau);
-        Assert.Equal(0.25, At(pau[0]) - At(kick[0]), 6);
-        Assert.InRange(At(kick[0]) - start, 0.2, 0.3);
+        Assert.Equal(0.25, Scenes.At(pau[0]) - Scenes.At(kick[0]), 6);
+        Assert.InRange(Scenes.At(kick[0]) - start, 0.2, 0.3);
         Assert.Contains("pitch 2.997 volume 0.5", pau[0]);
         Assert.Contains("pitch 1 volume 1", kick[0]);
         Assert.True(pulse.isPlaying());
@@ -59,7 +57,7 @@ public class MusicTests
         Assert.False(playback.Running());
         Assert.Equal(2, Scenes.Sounds("BassKick").Length);
         Assert.Equal(2, Scenes.Sounds("beatboxPau").Length);
-        Assert.Equal(4.0, At(Scenes.Sounds("BassKick")[1]) - At(Scenes.Sounds("BassKick")[0]), 6);
+        Assert.Equal(4.0, Scenes.At(Scenes.Sounds("BassKick")[1]) - Scenes.At(Scenes.Sounds("BassKick")[0]), 6);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -208,7 +206,7 @@ public class MusicTests
             lowest = System.Math.Min(lowest, clock.TickCycle);
         }
         // 50 fixed ticks in a second; 50 / 16 ticks a step rounds up to a step every 4 ticks.
-        var times = Scenes.Sounds("soitin").Select(At).ToArray();
+        var times = Scenes.Sounds("soitin").Select(Scenes.At).ToArray();
         Assert.Equal(13, times.Length);
         Assert.All(times.Skip(1).Zip(times, (b, a) => b - a), gap => Assert.InRange(gap, 0.06, 0.101));
         Assert.True(wrapped);

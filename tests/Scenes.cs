@@ -38,6 +38,12 @@ static class Scenes
     /// <summary>Sound lines of the log that name this clip.</summary>
     public static string[] Sounds(string clip) { return Engine.Log.Where(l => l.StartsWith("[sound]") && l.Contains(": " + clip + " ")).ToArray(); }
 
+    /// <summary>The start time written at the end of a sound line.</summary>
+    public static double At(string soundLine)
+    {
+        return double.Parse(soundLine.Substring(soundLine.LastIndexOf(" at ") + 4).Split(' ')[0], System.Globalization.CultureInfo.InvariantCulture);
+    }
+
     public static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
