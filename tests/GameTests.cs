@@ -182,6 +182,9 @@ public class GameTests
         Click("phone1", "Play");
         Engine.Run(2);
         Assert.Equal(3, Engine.Log.Count(l => l.StartsWith("[sound] phone1 AudioPlayObject")));
+        Click("phone1", "Pause");
+        Engine.Run(4);
+        Assert.Equal(3, Engine.Log.Count(l => l.StartsWith("[sound] phone1 AudioPlayObject")));
         Click("phone1", "Send");
         Click("phone2", "Send");
         Engine.Run(0.2f);

@@ -79,7 +79,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.InFixedStep ? 0.02f : 1f / Engine.FramesPerSecond; } }
-        public static float time { get { return (float)Engine.Now; } }
     }
 
     public struct Resolution
