@@ -5,13 +5,6 @@ using Xunit;
 /// <summary>Drawing sound, character voices and reactions, and the iTween effects.</summary>
 public class EffectsTests
 {
-    static Camera MainCamera()
-    {
-        var camera = Scenes.Object("Main Camera", "MainCamera");
-        camera.transform.localPosition = new Vector3(0, 0, -10);
-        return Scenes.Add<Camera>(camera);
-    }
-
     /// <summary>Screen pixels of a world point for the 1600×1000 screen and a camera of size 5.</summary>
     static Vector3 Pixel(float x, float y) { return new Vector3(800 + 100 * x, 500 + 100 * y, 0); }
 
@@ -21,7 +14,7 @@ public class EffectsTests
         PiirtoTest piirto = null;
         var scene = Scenes.One(() =>
         {
-            MainCamera();
+            Scenes.MainCamera();
             var player = Scenes.Object("Player", "Player");
             var swipe = Engine.Prefab("Swipe", go => go.AddComponent<Swipe>());
             piirto = Scenes.Add<PiirtoTest>(player, p =>
@@ -126,7 +119,7 @@ public class EffectsTests
         Animation_controller character = null;
         var scene = Scenes.One(() =>
         {
-            MainCamera();
+            Scenes.MainCamera();
             var go = Scenes.Object("Character");
             Scenes.Add<BoxCollider>(go);
             Scenes.Add<AudioSource>(go);

@@ -92,9 +92,7 @@ public class MusicTests
         TracksTenoriUI ui = null;
         var scene = Scenes.One(() =>
         {
-            var camera = Scenes.Object("Main Camera", "MainCamera");
-            camera.transform.localPosition = new Vector3(0, 0, -10);
-            Scenes.Add<Camera>(camera);
+            Scenes.MainCamera();
             ReleaseScene.Music();
             var music = Scenes.Object("musicmanager", "musicmanager");
             Scenes.Add<PlaybackEngine>(music, p => p.BPM = 120);

@@ -26,6 +26,14 @@ static class Scenes
         return go;
     }
 
+    /// <summary>The orthographic camera tagged MainCamera, ten units in front of the origin.</summary>
+    public static Camera MainCamera()
+    {
+        var camera = Object("Main Camera", "MainCamera");
+        camera.transform.localPosition = new Vector3(0, 0, -10);
+        return Add<Camera>(camera);
+    }
+
     public static T Add<T>(GameObject go, Action<T> set = null) where T : Component
     {
         var c = go.AddComponent<T>();

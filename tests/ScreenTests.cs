@@ -137,9 +137,7 @@ public class ScreenTests
         var buttons = new List<SequencerButton>();
         var scene = Scenes.One(() =>
         {
-            var camera = Scenes.Object("Main Camera", "MainCamera");
-            camera.transform.localPosition = new Vector3(0, 0, -10);
-            Scenes.Add<Camera>(camera);
+            Scenes.MainCamera();
             var positions = Scenes.Object("Positions");
             for (int i = 0; i < 4; i++) Scenes.Object("P" + i, "Untagged", positions.transform).transform.localPosition = new Vector3(i, 1, 7);
             var m = Scenes.Object("Marker");
