@@ -219,18 +219,20 @@ namespace UnityEngine
 
         public Ping(string address)
         {
-            if (own == null)
-                own = new HashSet<string>(NetworkInterface.GetAllNetworkInterfaces()
-                    .SelectMany(n => n.GetIPProperties().UnicastAddresses).Select(a => a.Address.ToString()));
-            isDone = IPAddress.TryParse(address, out _) && own.Contains(address);
+            isDone = IPAddress.TryParse(address, out _) && Own().Contains(address);
             if (isDone) time = 0;
+        }
+
+        /// <summary>This machine's interface addresses, read once.</summary>
+        static HashSet<string> Own()
+        {
+            return own ?? (own = new HashSet<string>(NetworkInterface.GetAllNetworkInterfaces()
+                .SelectMany(n => n.GetIPProperties().UnicastAddresses).Select(a => a.Address.ToString())));
         }
 
         internal static bool IsOwn(string address)
         {
-            if (address == "localhost") return true;
-            new Ping(address);
-            return own.Contains(address);
+            return address == "localhost" || Own().Contains(address);
         }
     }
 }
