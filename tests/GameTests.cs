@@ -305,6 +305,7 @@ public class GameTests
         Engine.Run(0.2f);
         Assert.Single(Server.ConnectedPlayers);
         Assert.NotNull(On<Button>("phone3", "Join"));
+        Assert.Empty(Engine.Exceptions);
 
         Click("phone1", "Menu");
         Click("phone1", "Quit");

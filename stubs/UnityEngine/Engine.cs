@@ -245,6 +245,8 @@ namespace UnityEngine.SceneManagement
         internal void Step(int fixedSteps)
         {
             Engine.Current = this;
+            // A load asked for between frames (a click, a network message) is done before this scene runs.
+            LoadPending();
             for (int i = 0; i < fixedSteps; i++)
             {
                 Engine.FixedCount++;
@@ -263,22 +265,25 @@ namespace UnityEngine.SceneManagement
             }
             input.EndFrame();
             Engine.FlushDestroyed();
-            if (pendingLoad != null)
-            {
-                name = pendingLoad;
-                pendingLoad = null;
-                foreach (var go in objects.ToArray()) go.DestroyNow();
-                objects.Clear();
-                coroutines.Clear();
-                Build();
-            }
+            LoadPending();
             Engine.Current = null;
+        }
+
+        void LoadPending()
+        {
+            if (pendingLoad == null) return;
+            name = pendingLoad;
+            pendingLoad = null;
+            foreach (var go in objects.ToArray()) go.DestroyNow();
+            objects.Clear();
+            coroutines.Clear();
+            Build();
         }
     }
 
     public static class SceneManager
     {
-        /// <summary>At the end of the frame, rebuilds the scene that asked for it.</summary>
+        /// <summary>At the end of the frame (or, asked between frames, before its next one) rebuilds the scene that asked for it.</summary>
         public static void LoadScene(string sceneName)
         {
             if (Engine.Current != null) Engine.Current.pendingLoad = sceneName;
