@@ -62,12 +62,12 @@ public class PulseAnimation : MonoBehaviour
         if (time <= 0.5f / speed)
         {
             // Grows during the first half of the cycle of 1 / speed seconds.
-            transform.localScale = origScale + (1 + t) * (origScale / depth);
+            transform.localScale = origScale + t * (origScale / depth);
         }
         if (time > 0.5f / speed)
         {
             // Shrinks again during the second half.
-            transform.localScale = origScale + (2 - t) * (origScale / depth);
+            transform.localScale = origScale + (1 - t) * (origScale / depth);
         }
         if (time > 1f / speed)
         {

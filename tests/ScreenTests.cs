@@ -56,15 +56,17 @@ public class ScreenTests
         drop.ToggleVisibility();
         note.visible = true;
         note.reappear = true;
-        float lowest = 1, highest = 0;
+        float lowest = 1, highest = 0, biggest = 0;
         for (int i = 0; i < 60; i++)
         {
             Engine.Frame();
             lowest = System.Math.Min(lowest, pulser.color.a);
             highest = System.Math.Max(highest, pulser.color.a);
             if (i == 20) Assert.Equal(Vector3.one, pulse.transform.localScale);
-            if (i == 40) Assert.True(pulse.transform.localScale.x > 1.2f);
+            biggest = System.Math.Max(biggest, pulse.transform.localScale.x);
         }
+        // The pulse grows from its size to 1 + 0.5 / depth and back, with no jump.
+        Assert.InRange(biggest, 1.1f, 1.126f);
         Assert.True(curtain.IsOpened());
         Assert.Equal(-curtain.left.transform.localPosition.x, curtain.right.transform.localPosition.x);
         Assert.InRange(lowest, 0, 0.05f);
