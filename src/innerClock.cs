@@ -38,8 +38,8 @@ public class InnerClock : MonoBehaviour {
 		soitin = _soitin;
 		registered = true;
 
-		// E.g. wholeTick 1 and 16 steps give 50 ticks and 3.125 ticks per step. Steps fire every 4
-		// ticks, so 16 steps take 64 ticks and drift from TickCycle.
+		// E.g. wholeTick 1 and 16 steps give 50 ticks and 3.125 ticks per step. Steps fire 3 or 4
+		// ticks apart, so 16 steps take the 50 ticks of one TickCycle.
 		updateTicksforWhole = wholeTick * updateTicks;
 		ticksBeforePlay = updateTicksforWhole / steps;
 
@@ -56,15 +56,15 @@ public class InnerClock : MonoBehaviour {
 
 	void StartSoitinClock(){
 
-		if (playTicks == 0){
+		if (playTicks < 1){
 			// The registered object must carry a SoitinScript.
 			soitin.GetComponent<SoitinScript>().PlayStep();
 		}
 
 		playTicks++;
 
-		if (playTicks>=ticksBeforePlay){
-			playTicks = 0;
+		while (playTicks>=ticksBeforePlay){
+			playTicks -= ticksBeforePlay;
 		}
 
 	}

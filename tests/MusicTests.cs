@@ -203,17 +203,18 @@ public class MusicTests
             highest = System.Math.Max(highest, clock.TickCycle);
             lowest = System.Math.Min(lowest, clock.TickCycle);
         }
-        // 50 fixed ticks in a second; 50 / 16 ticks a step rounds up to a step every 4 ticks.
+        // 50 fixed ticks in a second; 16 steps of 50 / 16 ticks fire 3 or 4 ticks apart (seen per frame).
         var times = Scenes.Sounds("soitin").Select(Scenes.At).ToArray();
-        Assert.Equal(13, times.Length);
-        Assert.All(times.Skip(1).Zip(times, (b, a) => b - a), gap => Assert.InRange(gap, 0.06, 0.101));
+        Assert.Equal(16, times.Length);
+        Assert.All(times.Skip(1).Zip(times, (b, a) => b - a), gap => Assert.InRange(gap, 0.049, 0.084));
         Assert.True(wrapped);
         Assert.Equal(0.98f, highest, 3);
         Assert.Equal(0f, lowest);
 
         scene.input.PressKey(KeyCode.A);
         Engine.Run(1);
-        Assert.Equal(13, Scenes.Sounds("soitin").Length);
+        // The next whole's first step still sounds in the frame A stops the clock, then none.
+        Assert.Equal(17, Scenes.Sounds("soitin").Length);
         Assert.Empty(Engine.Exceptions);
     }
 }
