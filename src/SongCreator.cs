@@ -258,7 +258,7 @@ public static class SongCreator
             array[1+i] = st.tracks[i].instrument.id;
         }
         //Количество шагов
-        array[9] = st.tracks[0].notes.Length;
+        array[9] = st.tracks.Count > 0 ? st.tracks[0].notes.Length : 0;
 
         //Высоты тонов
         for (int i = 0; i < st.tracks.Count; i++)

@@ -32,6 +32,9 @@ public class SongFormatTests
         var byAsset = SongCreator.EmptySong(new[] { kit.instruments[6], kit.instruments[0] }, 8, Notes.C, 0);
         Assert.Equal(new[] { 1, 8 }, byAsset.songtracks.Select(s => s.tracks.Count));
         Assert.Equal(8, byAsset.songtrackLength());
+        // With no percussion chosen the drum track stays empty, and the song still packs.
+        var melodic = SongCreator.EmptySong(new[] { kit.instruments[0] }, 16, Notes.C, 0);
+        Assert.Equal(new[] { 0, 8 }, SongCreator.ParseSong(SongCreator.MakeSongArray(melodic)).songtracks.Select(s => s.tracks.Count));
 
         var byCount = SongCreator.EmptySong(2, 16, Notes.A, 0);
         Assert.Equal(new[] { "beatboxHihat", "beatboxPau", "beatboxAa" }, byCount.songtracks.Select(s => s.tracks[0].instrument.instrumentName));
