@@ -14,10 +14,15 @@ public static class GameFinder {
 				try {
 					string ip = "192.168."+i+"."+q;
 					p = new UnityEngine.Ping (ip);
+					// The ping answers on its own thread; give it a moment before reading isDone.
+					var until = System.DateTime.Now.AddMilliseconds (10);
+					while (!p.isDone && System.DateTime.Now < until)
+						System.Threading.Thread.Sleep (1);
 					if (p.isDone) {
 						var _ = p.time;
 						ipAsString = ip;
 					}
+					p.DestroyPing ();
 				} catch (System.Exception e) {
 					Debug.Log ("Virhettä IPn haussa"+e);
 				}

@@ -223,6 +223,9 @@ namespace UnityEngine
             if (isDone) time = 0;
         }
 
+        /// <summary>Sends nothing, so there is nothing to release.</summary>
+        public void DestroyPing() { }
+
         /// <summary>This machine's interface addresses, read once.</summary>
         static HashSet<string> Own()
         {
