@@ -28,8 +28,7 @@ public class PlayerData{
 		// Resources.Load returns null when no sprite exists at this path, and the avatar is then
 		// given a null sprite.
 		Character = Resources.Load<Sprite>(cont.playerCharacter);
-		// Avatar is still null in this constructor, so InitPlayerAvatar reaches GetComponent on a
-		// null reference.
+		// No avatar is given here, so InitPlayerAvatar has none to set up.
 		InitPlayerAvatar ();
 	}
 	public PlayerData(PlayerContainer cont,GameObject Avatar1){
@@ -56,6 +55,8 @@ public class PlayerData{
 	/// sprite but gets no animator controller or voice sounds.
 	/// </summary>
 	private void InitPlayerAvatar(){
+		if (Avatar == null)
+			return;
 		Avatar.GetComponent<SpriteRenderer> ().sprite = Character;
 		// The Animator and Animation_controller components must be on the avatar, or GetComponent
 		// returns null here.
