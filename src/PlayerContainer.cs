@@ -52,6 +52,7 @@ public class PlayerContainer : NetworkBehaviour
     [SyncVar]
     public bool isCaptain;
 
+    [SyncVar]
     public string playerName = string.Empty;
 
     [Command]
