@@ -90,10 +90,10 @@ public class ScoreScroller : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True only in the frame window before Update fires the end sound.
+	/// True once the roll and the end sound have finished.
 	/// </summary>
 	public bool isIdle ()
 	{
-		return currentScore == endScore && running;
+		return currentScore == endScore && !running && !audio.isPlaying;
 	}
 }

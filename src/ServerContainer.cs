@@ -260,6 +260,8 @@ public class ServerContainer : NetworkBehaviour
     {
         // Removes the player from players, ConnectedPlayers and, if ready, ConnectedReadyPlayers.
         // Its lobby avatar is hidden before the entry is dropped.
+        if (conn.playerControllers.Count == 0)
+            return;
         int disconnectingPlayerID = conn.playerControllers[0].gameObject.GetComponent<PlayerContainer>().ID;
         PlayerData disconnectingPlayerAvatar = players.FirstOrDefault(p => p.ID.Equals(disconnectingPlayerID));
 
